@@ -33,7 +33,7 @@ namespace SampleApiConsumer.Controllers
             client.BaseAddress = new Uri(baseAPi);
             // ncpClientKey is appended directly after "clientKey=", so the constant must keep that
             // trailing '=' and the key is sent unencoded.
-            HttpResponseMessage response = await client.GetAsync(reportsResource + ncpClientKey);
+            HttpResponseMessage response = (await client.GetAsync(reportsResource + ncpClientKey)).EnsureSuccessStatusCode();
             string responseResult = await response.Content.ReadAsStringAsync();
             ODataReports odreports = JsonConvert.DeserializeObject<ODataReports>(responseResult);
             return View(odreports);
@@ -50,10 +50,8 @@ namespace SampleApiConsumer.Controllers
             //For Power BI service use only Pass * to location.
             //For on-premise Power BI app, location will be determined by the Power BI Host Application and users will be redirected to correct URL.
             string location = "*";
-            // The id is inserted into the query string unencoded, so any '&', '=' or '#' in it
-            // changes the parameters sent; location is "*" here.
-            string location2 = string.Format(reportIframeResource, ncpClientKey, id, location);
-            HttpResponseMessage response = await client.GetAsync(location2);
+            string location2 = string.Format(reportIframeResource, ncpClientKey, HttpUtility.UrlEncode(id), location);
+            HttpResponseMessage response = (await client.GetAsync(location2)).EnsureSuccessStatusCode();
             string responseResult = await response.Content.ReadAsStringAsync();
             ReportIframe rep = JsonConvert.DeserializeObject <ReportIframe>(responseResult);
             return View(rep);
