@@ -17,7 +17,7 @@ namespace SampleApiConsumer.Controllers
     public class ReportsController : BaseController
     { 
 
-        private const string baseAPi = "https://reports-api.example/";
+        private const string baseApi = "https://reports-api.example/";
         private const string reportsResource = "api/PublishedReport/GetAll?clientKey=";
         private const string reportIframeResource = "api/PublishedReport/GetReportIframe?clientKey={0}&reportId={1}&location={2}";
         public async Task<ActionResult> Index()
@@ -30,7 +30,7 @@ namespace SampleApiConsumer.Controllers
             client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(result.AccessTokenType, result.AccessToken);
             // The resource paths are relative and have no leading slash, so they resolve under the
             // base address.
-            client.BaseAddress = new Uri(baseAPi);
+            client.BaseAddress = new Uri(baseApi);
             // ncpClientKey is appended directly after "clientKey=", so the constant must keep that
             // trailing '=' and the key is sent unencoded.
             HttpResponseMessage response = (await client.GetAsync(reportsResource + ncpClientKey)).EnsureSuccessStatusCode();
@@ -46,7 +46,7 @@ namespace SampleApiConsumer.Controllers
             HttpClient client = new HttpClient();
             AuthenticationResult result = await GetTokenAsync();
             client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(result.AccessTokenType, result.AccessToken);
-            client.BaseAddress = new Uri(baseAPi);
+            client.BaseAddress = new Uri(baseApi);
             //For Power BI service use only Pass * to location.
             //For on-premise Power BI app, location will be determined by the Power BI Host Application and users will be redirected to correct URL.
             string location = "*";
