@@ -50,8 +50,8 @@ namespace SampleApiConsumer.Controllers
             //For Power BI service use only Pass * to location.
             //For on-premise Power BI app, location will be determined by the Power BI Host Application and users will be redirected to correct URL.
             string location = "*";
-            string location2 = string.Format(reportIframeResource, ncpClientKey, HttpUtility.UrlEncode(id), location);
-            HttpResponseMessage response = (await client.GetAsync(location2)).EnsureSuccessStatusCode();
+            string requestUri = string.Format(reportIframeResource, ncpClientKey, HttpUtility.UrlEncode(id), location);
+            HttpResponseMessage response = (await client.GetAsync(requestUri)).EnsureSuccessStatusCode();
             string responseResult = await response.Content.ReadAsStringAsync();
             ReportIframe rep = JsonConvert.DeserializeObject <ReportIframe>(responseResult);
             return View(rep);
